@@ -226,6 +226,7 @@ public class MainWindow: Gtk.Window
 		                    "Oops, something went wrong while checking for updates !"
 		                );
 		
+		                md.Response += delegate { md.Destroy (); };
 		                md.Show();
 					});
 	
@@ -309,11 +310,11 @@ public class MainWindow: Gtk.Window
 			// fsaa
 			if(fsaa == -1)
 			{
-				FSAA.Entry.Text = "Default";				
+				FSAA.Active = 0;				
 			}
 			else if(fsaa == 0)
 			{
-				FSAA.Entry.Text = "Off";				
+				FSAA.Active = 1;				
 			}
 			else
 			{
@@ -325,7 +326,7 @@ public class MainWindow: Gtk.Window
 			// aniso
 			if(aniso == 0)
 			{
-				Aniso.Entry.Text = "Off";
+				Aniso.Active = 0;
 			}
 			else
 			{
@@ -457,6 +458,7 @@ public class MainWindow: Gtk.Window
 					"Incorrect screen resolution. Please select another from the list."
 				);
 	
+				md.Response += delegate { md.Destroy (); };
 				md.Show();
 			
 			return;
