@@ -10,7 +10,7 @@ build/webkit-sharp.dll: stubs/WebKit.cs
 
 build/Tests.dll: $(wildcard tests/*.cs) build/Launcher.exe
 	mcs -target:library -out:$@ $(GTK) $(shell pkg-config --libs nunit) -r:Mono.Posix \
-		-r:build/Launcher.exe $(filter %.cs,$^)
+		-r:build/Launcher.exe -r:build/webkit-sharp.dll $(filter %.cs,$^)
 
 run: build/Launcher.exe
 	cd stubs && mono ../build/Launcher.exe

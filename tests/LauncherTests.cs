@@ -9,6 +9,8 @@ public partial class LauncherTests
 {
 	static readonly string root = Path.Combine (Path.GetTempPath (), "launcher-tests");
 	static readonly string home = Path.Combine (root, "home");
+	static readonly string fakes = Path.Combine (root, "fakes");
+	const string Record = "printf '%s\\n' \"$@\" >> \"$0.log\"";
 
 	// The settings folder: the one folder the launcher makes under HOME.
 	static string SettingsDir {
@@ -19,6 +21,7 @@ public partial class LauncherTests
 	public void StartGtk ()
 	{
 		Environment.SetEnvironmentVariable ("HOME", home);
+		Environment.SetEnvironmentVariable ("PATH", fakes + ":" + Environment.GetEnvironmentVariable ("PATH"));
 		Application.Init ();
 	}
 
@@ -34,8 +37,25 @@ public partial class LauncherTests
 	[TearDown]
 	public void CloseWindows ()
 	{
+		// Destroyed windows stay listed until they are finalized, hidden.
 		foreach (Gtk.Window window in Gtk.Window.ListToplevels ())
-			window.Destroy ();
+			if (window.Visible)
+				window.Destroy ();
+	}
+
+	// A fake program first on PATH; Record makes it write its arguments to fakes/PROGRAM.log.
+	static void Fake (string program, string script)
+	{
+		Directory.CreateDirectory (fakes);
+		File.WriteAllText (Path.Combine (fakes, program), "#!/bin/sh\n" + script + "\n");
+		Mono.Unix.Native.Syscall.chmod (Path.Combine (fakes, program), Mono.Unix.Native.FilePermissions.ACCESSPERMS);
+	}
+
+	static string Started (string program, string line)
+	{
+		string log = Path.Combine (fakes, program + ".log");
+		PumpUntil (delegate { return File.Exists (log) && File.ReadAllText (log).Contains (line + "\n"); }, 5000);
+		return File.Exists (log) ? File.ReadAllText (log) : "";
 	}
 
 	static T Find<T> (Widget widget, string name) where T : Widget
