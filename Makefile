@@ -24,7 +24,4 @@ test: build/Tests.dll hosts
 	$(SERVER) & server=$$!; xvfb-run -a nunit-console -nologo -noshadow -noresult build/Tests.dll; \
 		status=$$?; kill $$server; exit $$status
 
-clean:
-	rm -rf build
-
-.PHONY: hosts run test clean
+.PHONY: hosts run test

@@ -37,7 +37,7 @@ public partial class LauncherTests
 	[TearDown]
 	public void CloseWindows ()
 	{
-		// Destroyed windows stay listed until they are finalized, hidden.
+		// A destroyed window stays listed, hidden, until it is finalized.
 		foreach (Gtk.Window window in Gtk.Window.ListToplevels ())
 			if (window.Visible)
 				window.Destroy ();
@@ -46,9 +46,10 @@ public partial class LauncherTests
 	// A fake program first on PATH; Record makes it write its arguments to fakes/PROGRAM.log.
 	static void Fake (string program, string script)
 	{
+		string path = Path.Combine (fakes, program);
 		Directory.CreateDirectory (fakes);
-		File.WriteAllText (Path.Combine (fakes, program), "#!/bin/sh\n" + script + "\n");
-		Mono.Unix.Native.Syscall.chmod (Path.Combine (fakes, program), Mono.Unix.Native.FilePermissions.ACCESSPERMS);
+		File.WriteAllText (path, "#!/bin/sh\n" + script + "\n");
+		Mono.Unix.Native.Syscall.chmod (path, Mono.Unix.Native.FilePermissions.ACCESSPERMS);
 	}
 
 	static string Started (string program, string line)
