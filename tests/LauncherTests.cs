@@ -59,6 +59,11 @@ public partial class LauncherTests
 		return File.Exists (log) ? File.ReadAllText (log) : "";
 	}
 
+	static Gtk.Window VisibleDialog ()
+	{
+		return Array.Find (Gtk.Window.ListToplevels (), delegate (Gtk.Window w) { return w is MessageDialog && w.Visible; });
+	}
+
 	static T Find<T> (Widget widget, string name) where T : Widget
 	{
 		if (widget is T && (name == null || widget.Name == name))

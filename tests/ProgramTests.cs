@@ -4,25 +4,16 @@ using NUnit.Framework;
 
 public partial class LauncherTests
 {
-	[TestCase ("x86_64", "bin/arena_64")]
-	[TestCase ("i686", "bin/arena_32")]
-	public void PlayGameStartsTheGameInXterm (string machine, string binary)
+	[TestCase ("playGameBtn", "x86_64", "bin/arena_64", "-r")]
+	[TestCase ("playGameBtn", "i686", "bin/arena_32", "-r")]
+	[TestCase ("startServBtn", "x86_64", "bin/arena_64", "-d")]
+	public void PlayGameAndStartServerStartTheGameInXterm (string button, string machine, string binary, string mode)
 	{
 		Fake ("uname", "echo " + machine);
 		Fake ("xterm", Record);
 		MainWindow window = new MainWindow ();
-		Find<Button> (window, "playGameBtn").Click ();
-		Assert.AreEqual ("-e\n" + binary + "\n-q" + SettingsDir + "/\n-r\n", Started ("xterm", "-r"));
-	}
-
-	[Test]
-	public void StartServerStartsTheServerInXterm ()
-	{
-		Fake ("uname", "echo x86_64");
-		Fake ("xterm", Record);
-		MainWindow window = new MainWindow ();
-		Find<Button> (window, "startServBtn").Click ();
-		Assert.AreEqual ("-e\nbin/arena_64\n-q" + SettingsDir + "/\n-d\n", Started ("xterm", "-d"));
+		Find<Button> (window, button).Click ();
+		Assert.AreEqual ("-e\n" + binary + "\n-q" + SettingsDir + "/\n" + mode + "\n", Started ("xterm", mode));
 	}
 
 	[Test]

@@ -38,8 +38,7 @@ public partial class LauncherTests
 		Find<ComboBoxEntry> (window, "screenRes").Active = 0;
 		Find<Button> (window, "saveGameBtn").Click ();
 		StringAssert.DoesNotContain ("scr_w", File.ReadAllText (SettingsDir + "/init.cfg"));
-		Dialog dialog = (Dialog)Array.Find (Gtk.Window.ListToplevels (),
-			delegate (Gtk.Window w) { return w is MessageDialog && w.Visible; });
+		Dialog dialog = (Dialog)VisibleDialog ();
 		bool destroyed = false;
 		dialog.Destroyed += delegate { destroyed = true; };
 		dialog.Respond (ResponseType.Ok);

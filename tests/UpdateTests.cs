@@ -30,6 +30,6 @@ public partial class LauncherTests
 		Button update = StartWithVersion ("1.1");
 		PumpUntil (delegate { return false; }, 2000);
 		Assert.IsFalse (update.Visible);
-		Assert.IsNull (Array.Find (Gtk.Window.ListToplevels (), delegate (Gtk.Window w) { return w is MessageDialog && w.Visible; }));
+		Assert.IsNull (VisibleDialog ());
 	}
 }
