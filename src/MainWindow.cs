@@ -188,6 +188,7 @@ public class MainWindow: Gtk.Window
 	            sb.Append (tempstr);
 	        }
 	    } while (count > 0);
+	    res.Close ();
 	    
 	    // The whole body is returned, including any trailing newline. CheckForUpdate compares it
 	    // with a ReadLine result, which has no newline, so the body must match the local first
@@ -438,17 +439,11 @@ public class MainWindow: Gtk.Window
 		notebook1.Visible = false;
 		// Save game settings to init.cfg
 		
-		TextWriter writer = new StreamWriter (game_init);
-		// write comment
-		writer.WriteLine("// automatically written on exit, DO NOT MODIFY");
-		writer.WriteLine("// modify settings in game");
-		
 		// screen res
 		string[] wxh = screenRes.Entry.Text.Split("x".ToCharArray());
-		if (wxh.Length != 2)
+		int w, h;
+		if (wxh.Length != 2 || !int.TryParse (wxh[0], out w) || !int.TryParse (wxh[1], out h))
 		{
-			writer.Close();
-			
 			MessageDialog md = new MessageDialog(
 					this, 
 					DialogFlags.Modal,
@@ -464,6 +459,11 @@ public class MainWindow: Gtk.Window
 			return;
 		}
 		
+		TextWriter writer = new StreamWriter (game_init);
+		// write comment
+		writer.WriteLine("// automatically written on exit, DO NOT MODIFY");
+		writer.WriteLine("// modify settings in game");
+		
 		writer.WriteLine("scr_w " + wxh[0].Trim());
 		writer.WriteLine("scr_h " + wxh[1].Trim());
 		
@@ -476,7 +476,8 @@ public class MainWindow: Gtk.Window
 		// fsaa
 		switch (FSAA.Active) {
 		// Index 0 (Default) writes -1 and index 1 (Off) writes 0. Any other item, or typed text
-		// where Active is -1, drops its last character, e.g. "8x" becomes "8".
+		// where Active is -1, writes its number without the 'x', e.g. "8x" becomes "8". Typed
+		// text with no number writes 0 for "Off", else -1.
 		case 0:
 			writer.WriteLine ("fsaa -1");
 			break;
@@ -484,18 +485,24 @@ public class MainWindow: Gtk.Window
 			writer.WriteLine ("fsaa 0");
 			break;
 		default:
-			writer.WriteLine ("fsaa " + FSAA.Entry.Text.Substring (0, FSAA.Entry.Text.Length - 1));
+			int fsaa;
+			if (!int.TryParse (FSAA.Entry.Text.TrimEnd ('x'), out fsaa))
+				fsaa = FSAA.Entry.Text == Catalog.GetString ("Off") ? 0 : -1;
+			writer.WriteLine ("fsaa " + fsaa);
 			break;
 		}
 		
 		// aniso
 		switch (Aniso.Active) {
-		// Index 0 (Off) writes 0. Other entries drop the trailing 'x', as for FSAA.
+		// Index 0 (Off) writes 0. Other entries write their number without the 'x', as for FSAA;
+		// typed text with no number writes 0.
 		case 0:
 			writer.WriteLine ("aniso 0");
 			break;
 		default:
-			writer.WriteLine ("aniso " + Aniso.Entry.Text.Substring (0, Aniso.Entry.Text.Length - 1));
+			int aniso;
+			int.TryParse (Aniso.Entry.Text.TrimEnd ('x'), out aniso);
+			writer.WriteLine ("aniso " + aniso);
 			break;
 		}
 		

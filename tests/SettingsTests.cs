@@ -32,17 +32,35 @@ public partial class LauncherTests
 	}
 
 	[Test]
-	public void HeaderRowResolutionIsRefusedWithADialogThatCloses ()
+	public void BadResolutionIsRefusedWithADialogThatClosesAndTheFileIsKept ()
 	{
 		MainWindow window = new MainWindow ();
-		Find<ComboBoxEntry> (window, "screenRes").Active = 0;
-		Find<Button> (window, "saveGameBtn").Click ();
-		StringAssert.DoesNotContain ("scr_w", File.ReadAllText (SettingsDir + "/init.cfg"));
+		Button save = Find<Button> (window, "saveGameBtn");
+		save.Click ();
+		string saved = File.ReadAllText (SettingsDir + "/init.cfg");
+		ComboBoxEntry screenRes = Find<ComboBoxEntry> (window, "screenRes");
+		screenRes.Active = 0;
+		save.Click ();
+		Assert.AreEqual (saved, File.ReadAllText (SettingsDir + "/init.cfg"));
 		Dialog dialog = (Dialog)VisibleDialog ();
 		bool destroyed = false;
 		dialog.Destroyed += delegate { destroyed = true; };
 		dialog.Respond (ResponseType.Ok);
 		Assert.IsTrue (destroyed);
+
+		screenRes.Entry.Text = "1280 x";
+		save.Click ();
+		Assert.AreEqual (saved, File.ReadAllText (SettingsDir + "/init.cfg"));
+	}
+
+	[Test]
+	public void TypedOffAndEmptyFsaaAndAnisoSaveNumbers ()
+	{
+		MainWindow window = new MainWindow ();
+		Find<ComboBoxEntry> (window, "FSAA").Entry.Text = "Off";
+		Find<ComboBoxEntry> (window, "Aniso").Entry.Text = "";
+		Find<Button> (window, "saveGameBtn").Click ();
+		StringAssert.Contains ("\nfsaa 0\naniso 0\n", File.ReadAllText (SettingsDir + "/init.cfg"));
 	}
 
 	[Test]
