@@ -464,8 +464,8 @@ public class MainWindow: Gtk.Window
 		writer.WriteLine("// automatically written on exit, DO NOT MODIFY");
 		writer.WriteLine("// modify settings in game");
 		
-		writer.WriteLine("scr_w " + wxh[0].Trim());
-		writer.WriteLine("scr_h " + wxh[1].Trim());
+		writer.WriteLine("scr_w " + w);
+		writer.WriteLine("scr_h " + h);
 		
 		// fullscreen		
 		if (FS.Active)
