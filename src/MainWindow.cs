@@ -177,15 +177,13 @@ public class MainWindow: Gtk.Window
 	    }
 	    
 	    Stream resstream = res.GetResponseStream ();
-	    string tempstr = null;
 	    int count = 0;
 	    
 	    do {
 	        count = resstream.Read (buffer, 0, buffer.Length);
 	        if (count != 0) {
 	            // Each chunk is decoded as ASCII, so any non-ASCII byte becomes '?'.
-	            tempstr = Encoding.ASCII.GetString (buffer, 0, count);
-	            sb.Append (tempstr);
+	            sb.Append (Encoding.ASCII.GetString (buffer, 0, count));
 	        }
 	    } while (count > 0);
 	    res.Close ();
@@ -406,7 +404,7 @@ public class MainWindow: Gtk.Window
 	        servPass.Text = pass;
 	
 	        // max clients
-	        servClients.Value = (double)numclients;
+	        servClients.Value = numclients;
 	
 	        // register with master
 	        servRegister.Active = upd_master == 1;
@@ -528,9 +526,9 @@ public class MainWindow: Gtk.Window
       	/* admin password */	    
 	    writer.WriteLine ("adminpass \"" + servPass.Text + "\"");
       	/* max clients */	
-	    writer.WriteLine ("maxclients " + servClients.Value + "");
+	    writer.WriteLine ("maxclients " + servClients.Value);
       	/* register with master */	
-	    writer.WriteLine ("updatemaster " + (servRegister.Active == false ? "0" : "1") + "");
+	    writer.WriteLine ("updatemaster " + (servRegister.Active == false ? "0" : "1"));
 		writer.Close();
 	}
 	
