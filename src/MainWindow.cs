@@ -47,7 +47,7 @@ public class MainWindow: Gtk.Window
 	Label label11;
 	Entry servMsg;
 	Entry servDesc;
-	Entry servPass;
+	Entry servAdminPass;
 	SpinButton servClients;
 	Entry servPrivPass;
 	CheckButton servRegister;
@@ -359,7 +359,7 @@ public class MainWindow: Gtk.Window
 	        string msg = "";
 	        string des = "";
 	        string priv_pass = "";
-	        string pass = "";
+	        string admin_pass = "";
 	        int numclients = 8;
 	        int upd_master = 1;
 	
@@ -379,8 +379,8 @@ public class MainWindow: Gtk.Window
 	                priv_pass = line.Substring (11);
 	                priv_pass = priv_pass.Replace ("\"", "");
 	            } else if (line.IndexOf ("adminpass ") == 0) {
-	                pass = line.Substring (10);
-	                pass = pass.Replace ("\"", "");
+	                admin_pass = line.Substring (10);
+	                admin_pass = admin_pass.Replace ("\"", "");
 	            } else if (line.IndexOf ("maxclients ") == 0) {
 	                // saveServClick writes the spin value as a double. It is integral here, e.g.
 	                // "8", so int.Parse accepts it.
@@ -401,7 +401,7 @@ public class MainWindow: Gtk.Window
 	        servPrivPass.Text = priv_pass;
 	
 	        // admin password
-	        servPass.Text = pass;
+	        servAdminPass.Text = admin_pass;
 	
 	        // max clients
 	        servClients.Value = numclients;
@@ -524,7 +524,7 @@ public class MainWindow: Gtk.Window
       	/* server password */	    
 	    writer.WriteLine ("serverpass \"" + servPrivPass.Text + "\"");
       	/* admin password */	    
-	    writer.WriteLine ("adminpass \"" + servPass.Text + "\"");
+	    writer.WriteLine ("adminpass \"" + servAdminPass.Text + "\"");
       	/* max clients */	
 	    writer.WriteLine ("maxclients " + servClients.Value);
       	/* register with master */	
@@ -774,8 +774,8 @@ public class MainWindow: Gtk.Window
 		fixed8.Put (servMsg, 170, 15);
 		servDesc = NewEntry ("servDesc");
 		fixed8.Put (servDesc, 170, 50);
-		servPass = NewEntry ("servPass");
-		fixed8.Put (servPass, 170, 85);
+		servAdminPass = NewEntry ("servAdminPass");
+		fixed8.Put (servAdminPass, 170, 85);
 		
 		// The range is 0 to 100 clients in steps of 1.
 		servClients = new SpinButton (0d, 100d, 1d);

@@ -66,7 +66,7 @@ public partial class LauncherTests
 	[Test]
 	public void ServerSettingsSaveAndShowAgain ()
 	{
-		string[] fields = { "servDesc", "servMsg", "servPrivPass", "servPass" };
+		string[] fields = { "servDesc", "servMsg", "servPrivPass", "servAdminPass" };
 		MainWindow window = new MainWindow ();
 		foreach (string field in fields)
 			Find<Entry> (window, field).Text = "text of " + field;
@@ -74,7 +74,7 @@ public partial class LauncherTests
 		Find<CheckButton> (window, "servRegister").Active = false;
 		Find<Button> (window, "saveServBtn").Click ();
 		Assert.AreEqual ("serverdesc \"text of servDesc\"\nservermotd \"text of servMsg\"\n" +
-			"serverpass \"text of servPrivPass\"\nadminpass \"text of servPass\"\nmaxclients 16\nupdatemaster 0\n",
+			"serverpass \"text of servPrivPass\"\nadminpass \"text of servAdminPass\"\nmaxclients 16\nupdatemaster 0\n",
 			File.ReadAllText (SettingsDir + "/server-init.cfg"));
 
 		window = new MainWindow ();
