@@ -70,7 +70,7 @@ public class MainWindow: Gtk.Window
 	string game_init = home_dir+"/init.cfg";	
 	string serv_init = home_dir+"/server-init.cfg";
 	static string home_dir = Environment.GetEnvironmentVariable("HOME") + "/Marble Arena 2";
-	string ver_id = "bin/version.ini";	
+	string ver_file = "bin/version.ini";	
 	string ver_url = "http://www.game-launcher.example/update.php?check=linux";	
 	string update_url = "http://www.game-launcher.example/update.php?get=linux";
 	
@@ -196,11 +196,11 @@ public class MainWindow: Gtk.Window
 
 	private void CheckForUpdate ()
 	{
-	    // ver_id is relative to the working directory. If the file is absent, no update check
+	    // ver_file is relative to the working directory. If the file is absent, no update check
 	    // happens at all.
-	    if (File.Exists (ver_id)) {
+	    if (File.Exists (ver_file)) {
 	    	/* get current version number */
-	        TextReader tr = new StreamReader (ver_id);
+	        TextReader tr = new StreamReader (ver_file);
 	        string current_version = tr.ReadLine ();
 	        tr.Close ();
 	
